@@ -470,7 +470,12 @@ public class CharacterPanel : MonoBehaviour {
 	{
 		myStickMan.anim.runtimeAnimatorController = Resources.Load(characters[selectedCharacter].animatorName) as RuntimeAnimatorController;
 		
+		// Opening the panel cleared the screen it came from: from home the run starts, from game over it plays again.
+		myUIManager.homeEnabled = myUIManager.rateFromHome;
+		myUIManager.gameOverEnabled = myUIManager.rateFromGameOver;
+		myUIManager.rateFromHome = myUIManager.rateFromGameOver = false;
 		myUIManager.PlayGame();
+		myUIManager.PlayAgain();
 		Destroy(this.gameObject);
 	}
 	
