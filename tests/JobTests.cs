@@ -11,16 +11,6 @@ public class JobTests
 {
 	static UIManager UI { get { return UIManager._instance; } }
 
-	static void Save (string key, int value)
-	{
-		PlayerPrefs.SetString (key, EncryptionHandler64.Encrypt (value.ToString ()));
-	}
-
-	static long Saved (string key)
-	{
-		return EncryptionHandler64.Decrypt (PlayerPrefs.GetString (key));
-	}
-
 	[Fact]
 	public void Launch_applies_the_saved_character_and_sets_up_the_services ()
 	{

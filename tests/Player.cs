@@ -33,6 +33,17 @@ public static class Player
 
 	public static string Log { get { return output.ToString (); } }
 
+	// A number saved as the game saves it, and read back.
+	public static void Save (string key, int value)
+	{
+		PlayerPrefs.SetString (key, EncryptionHandler64.Encrypt (value.ToString ()));
+	}
+
+	public static long Saved (string key)
+	{
+		return EncryptionHandler64.Decrypt (PlayerPrefs.GetString (key));
+	}
+
 	public static string Screen { get { return Game.Screen (); } }
 
 	public static bool Shows (string text)

@@ -108,7 +108,7 @@ public class RuleTests
 	public void Character_6s_dog_jumps_at_each_break ()
 	{
 		Launch ();
-		PlayerPrefs.SetString ("SelectedChar", EncryptionHandler64.Encrypt ("6"));
+		Save ("SelectedChar", 6);
 		Launch (again: true);
 		Run (1);
 		Do ("frames 6");
@@ -141,7 +141,7 @@ public class RuleTests
 	public void Characters_10_and_11_sit_in_each_others_slots ()
 	{
 		Launch ();
-		PlayerPrefs.SetString ("SelectedChar", EncryptionHandler64.Encrypt ("10"));
+		Save ("SelectedChar", 10);
 		Launch (again: true);
 		Assert.True (UI.spacemanStars.activeSelf);
 		Assert.Equal (0.7f, UI.wallLight.intensity);
@@ -175,7 +175,7 @@ public class RuleTests
 			Do ("click Gems" + pack, "frames 70");
 			gems += pack;
 			Assert.Equal (gems, InitializePlugins.totalGems);
-			Assert.Equal (gems, EncryptionHandler64.Decrypt (PlayerPrefs.GetString ("TotalGems")));
+			Assert.Equal (gems, Saved ("TotalGems"));
 			Assert.True (Shows ("PopupLabel: Purchase Successful!"));
 			Assert.False (RotateLoader.loading);
 			Do ("frames 70", "click PopupOk");
