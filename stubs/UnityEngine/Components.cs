@@ -59,7 +59,7 @@ namespace UnityEngine
 
 	public class TextMesh : Component
 	{
-		public string text;
+		public string text = "";
 		public Color color;
 	}
 
