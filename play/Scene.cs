@@ -90,25 +90,26 @@ public static class Scene
 		return tween;
 	}
 
-	static string[] Frames (string name, int count)
+	static string[] Frames (string name, int count, int first = 1)
 	{
 		string[] frames = new string[count];
 		for (int i = 0; i < count; i++) {
-			frames [i] = name + (i + 1);
+			frames [i] = name + (first + i);
 		}
 		return frames;
 	}
 
-	// The runner: Punch and bigPunch show sprites "1" to "15" at 30 fps, then Run.
+	// The runner: Punch and bigPunch show sprites "1" to "15" at 30 fps, then Run. WallScript
+	// parses the runner's sprite name as a number, so the other states' frames are 16 to 30.
 	static RuntimeAnimatorController RunnerController (string name)
 	{
 		RuntimeAnimatorController c = new RuntimeAnimatorController { name = name };
-		c.AddState ("Run", 12f, null, Frames (name + "-run", 4));
+		c.AddState ("Run", 12f, null, Frames ("", 4, 16));
 		c.AddState ("Punch", 30f, "Run", Frames ("", 15));
 		c.AddState ("bigPunch", 30f, "Run", Frames ("", 15));
-		c.AddState ("Death", 12f, null, name + "-death");
-		c.AddState ("RunBack", 12f, "Run", Frames (name + "-runback", 4));
-		c.AddState ("celebrate", 12f, "Run", Frames (name + "-celebrate", 6));
+		c.AddState ("Death", 12f, null, "20");
+		c.AddState ("RunBack", 12f, "Run", Frames ("", 4, 21));
+		c.AddState ("celebrate", 12f, "Run", Frames ("", 6, 25));
 		c.AddTransition (null, "die", "Death");
 		c.AddTransition (null, "hit", "Punch");
 		c.AddTransition (null, "bigPunch", "bigPunch");
