@@ -12,10 +12,12 @@ public static class Game
 	public const string Help = "commands: frames N, tap, back, click NAME, pause, resume, screen, quit";
 	static readonly string[] runnerStates = { "Run", "Punch", "bigPunch", "Death", "RunBack", "celebrate" };
 
+	// On a device the first frame has run before anything can be touched.
 	public static void Launch ()
 	{
 		Engine.Reset ();
 		Engine.Load (Scene.Build);
+		Engine.Frame ();
 	}
 
 	// Runs one command; false once the game has ended.

@@ -41,9 +41,8 @@ namespace Prime31
 
 		public static void queryInventory (string[] skus)
 		{
-			List<GooglePurchase> purchases = paid.ConvertAll (p => new GooglePurchase { productId = p });
 			List<GoogleSkuInfo> infos = new List<string> (skus).ConvertAll (s => new GoogleSkuInfo { productId = s });
-			manager.Later (() => GoogleIABManager.InventoryQueried (purchases, infos));
+			manager.Later (() => GoogleIABManager.InventoryQueried (paid.ConvertAll (p => new GooglePurchase { productId = p }), infos));
 		}
 
 		public static void purchaseProduct (string sku, string developerPayload)
