@@ -41,7 +41,7 @@ public static class Game
 			Engine.Frame ();
 			break;
 		case "click":
-			UIEventTrigger button = UnityEngine.Object.FindObjectsOfType<UIEventTrigger> ().FirstOrDefault (b => b.name == (words.Length > 1 ? words [1] : "") && OnScreen (b.transform));
+			UIEventTrigger button = UnityEngine.Object.FindObjectsOfType<UIEventTrigger> ().FirstOrDefault (b => b.name == (words.Length > 1 ? words [1] : "") && Pressable (b));
 			if (button == null) {
 				Console.WriteLine ("no button " + (words.Length > 1 ? words [1] : "") + " on screen");
 			} else {
@@ -84,6 +84,17 @@ public static class Game
 		return v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f;
 	}
 
+	// A button on screen that nothing covers: an open popup covers every other button, and the
+	// gems shop the character shop's, as UIManager.Update treats them.
+	static bool Pressable (UIEventTrigger b)
+	{
+		UIManager m = UIManager._instance;
+		bool gemsOverShop = m.makePurchasesPanel.activeInHierarchy && m.charaterSelectionPanel != null;
+		return OnScreen (b.transform)
+			&& (!m.popupPanel.gameObject.activeInHierarchy || m.popupPanel.GetComponentsInChildren<UIEventTrigger> ().Contains (b))
+			&& !(gemsOverShop && m.myCharPanel.GetComponentsInChildren<UIEventTrigger> ().Contains (b));
+	}
+
 	// What a player would see.
 	public static string Screen ()
 	{
@@ -106,7 +117,7 @@ public static class Game
 		foreach (RotateLoader loader in UnityEngine.Object.FindObjectsOfType<RotateLoader> ()) {
 			s.AppendLine ("loader spinning at " + (int)loader.transform.localEulerAngles.z);
 		}
-		s.AppendLine ("buttons: " + string.Join (", ", UnityEngine.Object.FindObjectsOfType<UIEventTrigger> ().Where (b => OnScreen (b.transform)).Select (b => b.name)));
+		s.AppendLine ("buttons: " + string.Join (", ", UnityEngine.Object.FindObjectsOfType<UIEventTrigger> ().Where (Pressable).Select (b => b.name)));
 		StickMan man = StickMan._instance;
 		s.AppendLine ("runner: " + runnerStates.FirstOrDefault (state => man.anim.GetCurrentAnimatorStateInfo (0).IsName (state)) + " at x " + man.transform.position.x.ToString ("0.00"));
 		foreach (WallScript wall in UnityEngine.Object.FindObjectsOfType<WallScript> ()) {
