@@ -119,7 +119,10 @@ public static class Game
 		}
 		s.AppendLine ("buttons: " + string.Join (", ", UnityEngine.Object.FindObjectsOfType<UIEventTrigger> ().Where (Pressable).Select (b => b.name)));
 		StickMan man = StickMan._instance;
-		s.AppendLine ("runner: " + runnerStates.FirstOrDefault (state => man.anim.GetCurrentAnimatorStateInfo (0).IsName (state)) + " at x " + man.transform.position.x.ToString ("0.00"));
+		s.AppendLine ("runner: " + man.anim.runtimeAnimatorController.name + ", " + runnerStates.FirstOrDefault (state => man.anim.GetCurrentAnimatorStateInfo (0).IsName (state)) + " at x " + man.transform.position.x.ToString ("0.00"));
+		if (man.myDog.gameObject.activeInHierarchy) {
+			s.AppendLine ("dog" + (man.myDog.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("dogJump") ? ", jumping" : ""));
+		}
 		foreach (WallScript wall in UnityEngine.Object.FindObjectsOfType<WallScript> ()) {
 			if (wall.iAmMoving) {
 				s.AppendLine ("wall at x " + wall.transform.position.x.ToString ("0.00") + (wall.myGem.gameObject.activeSelf ? " with a gem" : "") + (wall.iAmBroken ? ", broken" : ""));
