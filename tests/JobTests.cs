@@ -32,6 +32,7 @@ public class JobTests
 		Assert.Same (six.floorTex, UI.floor.renderer.sharedMaterial.mainTexture);
 		Assert.Equal (six.uiColor, UI.homePlay.GetComponent<UISprite> ().color);
 		Assert.True (UI.dogPewdie.activeSelf);
+		Assert.Contains ("runner: Runner6, Run at x -4.50\ndog\n", Screen);
 	}
 
 	[Fact]
@@ -44,7 +45,9 @@ public class JobTests
 		Assert.True (Shows ("Tap anywhere to punch."));
 		Do ("tap", "frames 110");
 		Assert.True (Shows ("Tap again to punch."));
-		Do ("tap", "frames 60");
+		Do ("tap", "frames 40", "tap");
+		Assert.Contains ("Punch at x", Screen);
+		Do ("frames 20");
 		Assert.True (Shows ("Lets Break Some Walls!"));
 		for (int wall = 0; wall < 3; wall++) {
 			Until (() => Shows ("TutMesh: Punch"));
@@ -214,7 +217,6 @@ public class JobTests
 		Launch ();
 		Run (2);
 		Miss ();
-		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Do ("click Facebook", "frames 2");
 		Assert.True (File.Exists (Path.Combine (Application.persistentDataPath, "StickSmash.png")));
 		Assert.Contains ("I Just Scored 2 in #StickSmash", Log);
@@ -277,11 +279,12 @@ public class JobTests
 	[Fact]
 	public void Remove_ads_and_restore_go_through_billing ()
 	{
-		Launch ();
+		Launch (frames: 0);
 		Do ("click RemoveAds", "frames 70");
 		Assert.True (Shows ("PopupLabel: Purchase Failed!"));
-		Do ("click PopupOk", "click Restore", "frames 20");
+		Do ("click PopupOk", "click Restore", "frames 20", "click Play", "frames 30");
 		Assert.True (Shows ("PopupLabel: Nothing to Restore!"));
+		Assert.True (UI.homeEnabled);
 		Launch (frames: 0);
 		GoogleIAB.paid.Add ("com.sticksmashhero.freearcadegames.noads");
 		Do ("frames 70", "click Restore", "frames 20");
@@ -301,7 +304,8 @@ public class JobTests
 		Assert.True (Shows ("YesLabel: Buy Gems"));
 		Do ("click PopupNo", "frames 60");
 		Assert.True (Shows ("PanelGems: 100"));
-		Do ("click Buy", "frames 20", "click PopupYes");
+		Do ("click Buy", "frames 20", "click PopupYes", "click PlayCharacter", "frames 30");
+		Assert.True (UI.charaterSelectionPanel != null);
 		Assert.True (UI.makePurchasesPanel.activeSelf);
 		Assert.False (UI.scrollOfCharacterPanel.activeSelf);
 		Do ("click GemsClose", "click Buy", "frames 20", "click PopupCross");

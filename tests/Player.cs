@@ -21,6 +21,7 @@ public static class Player
 		output = new StringWriter ();
 		Console.SetOut (output);
 		Game.Launch ();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Do ("frames " + frames);
 	}
 

@@ -24,17 +24,23 @@ public class RuleTests
 	{
 		Launch ();
 		Run (0);
-		foreach (float frames in new[] { 8f, 28f }) {
+		// Tapped this many frames before contact, the punch is on its frame 7, 8, 12, 13, or just
+		// past its last (15).
+		foreach (float frames in new[] { 13f, 14f, 24f, 25f, 30f }) {
+			bool breaks = frames == 14f || frames == 24f;
 			WallScript wall = NextWall ();
 			Until (() => wall.transform.position.x - StickMan._instance.transform.position.x <= 1.25f + frames * 0.25f);
 			Do ("tap");
-			Miss ();
-			Assert.False (wall.iAmBroken);
-			Assert.True (UI.gameOverEnabled);
-			Do ("click PlayAgain");
+			Until (() => wall.iAmBroken || !WallScript.playGame);
+			Assert.Equal (breaks, wall.iAmBroken);
+			// a run ended by this wall, which holds the runner
+			Assert.Equal (!breaks, StickMan._instance.transform.parent == wall.transform);
+			if (!breaks) {
+				Miss ();
+				Assert.True (UI.gameOverEnabled);
+				Do ("click PlayAgain");
+			}
 		}
-		Smash ();
-		Assert.Equal (1, WallScript.score);
 	}
 
 	[Fact]
