@@ -354,6 +354,7 @@ public class WallScript : MonoBehaviour {
 			UIManager._instance.gameOverHighScore.enabled = true;
 			UIManager._instance.gameOverHighScore.Play ();
 		} else {
+			UIManager._instance.gameOverHighScore.ResetToBeginning ();
 			UIManager._instance.gameOverHighScore.enabled = false;
 		}
 		UIManager._instance.ActivateGameOverPanel ();

@@ -114,7 +114,13 @@ public class JobTests
 		Assert.Contains ("Ad played: interstitial", Log);
 		Assert.True (Shows ("Score: 5"));
 		Assert.True (Shows ("Best: 5"));
+		Assert.True (Shows ("New Best!"));
 		Assert.True (Shows ("PlayAgain"));
+		// a later run that is not a new best
+		Do ("click PlayAgain");
+		Miss ();
+		Assert.True (Shows ("Score: 0"));
+		Assert.False (Shows ("New Best!"));
 	}
 
 	[Fact]
