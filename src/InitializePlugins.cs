@@ -166,20 +166,20 @@ public class InitializePlugins : MonoBehaviour {
 
 		for (int i=0; i<purchases.Count;i++) {
 
-			if (purchases.toJson ().Contains ("android.test.purchased")) {
+			if (purchases [i].productId == "android.test.purchased") {
 
 				GoogleIAB.consumeProduct ("android.test.purchased");
-			} else if (purchases.toJson ().Contains ("com.sticksmashhero.freearcadegames.noads")) {
+			} else if (purchases [i].productId == "com.sticksmashhero.freearcadegames.noads") {
 
 				removeAdsAlreadyPurchased = true;
 
-			} else if (purchases.toJson ().Contains ("com.sticksmashhero.freearcadegames.1000gems")) {
+			} else if (purchases [i].productId == "com.sticksmashhero.freearcadegames.1000gems") {
 
 				GoogleIAB.consumeProduct ("com.sticksmashhero.freearcadegames.1000gems");
-			} else if (purchases.toJson ().Contains ("com.sticksmashhero.freearcadegames.2500gems")) {
+			} else if (purchases [i].productId == "com.sticksmashhero.freearcadegames.2500gems") {
 
 				GoogleIAB.consumeProduct ("com.sticksmashhero.freearcadegames.2500gems");
-			} else if (purchases.toJson ().Contains ("com.sticksmashhero.freearcadegames.5000gems")) {
+			} else if (purchases [i].productId == "com.sticksmashhero.freearcadegames.5000gems") {
 
 				GoogleIAB.consumeProduct ("com.sticksmashhero.freearcadegames.5000gems");
 

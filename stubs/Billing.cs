@@ -2,9 +2,7 @@
 // unpaid. A purchase fails and the inventory owns nothing, unless a test's own call puts a product
 // in paid. Results arrive a second later from the manager object that init creates.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Text.Json;
 using UnityEngine;
 
 namespace Prime31
@@ -17,14 +15,6 @@ namespace Prime31
 	public class GoogleSkuInfo
 	{
 		public string productId;
-	}
-
-	public static class JsonExtensions
-	{
-		public static string toJson (this IList list)
-		{
-			return JsonSerializer.Serialize (list, new JsonSerializerOptions { IncludeFields = true });
-		}
 	}
 
 	public static class GoogleIAB

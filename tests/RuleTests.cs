@@ -164,11 +164,13 @@ public class RuleTests
 	{
 		foreach (string owned in new[] { "android.test.purchased", "com.sticksmashhero.freearcadegames.5000gems" }) {
 			Launch (frames: 0);
-			GoogleIAB.paid.Add (owned);
+			// owned beside Remove Ads, which is kept
+			GoogleIAB.paid.AddRange (new[] { "com.sticksmashhero.freearcadegames.noads", owned });
 			Do ("frames 130");
-			Assert.Empty (GoogleIAB.paid);
+			Assert.Equal (new[] { "com.sticksmashhero.freearcadegames.noads" }, GoogleIAB.paid);
 			Assert.Contains ("consumePurchaseSucceededEvent", Log);
 		}
+		Launch ();
 		GoogleIAB.paid.Add ("com.sticksmashhero.freearcadegames.noads");
 		Do ("click RemoveAds", "frames 70");
 		Assert.True (Shows ("PopupLabel: Removed Ads Successfully!"));
