@@ -604,7 +604,7 @@ public class UIManager : MonoBehaviour
 		}
 	}
 
-    public void PopupPanel (bool yesNo, string popupLabelText, string popupType, string yesText = null, string noText = null, string okText = null)
+    public void PopupPanel (bool yesNo, string popupLabelText, string popupType, string yesText = null, string noText = null, string okText = "OK")
     {//for any popup on screen
         if (characterInCharcterPanel != null) { characterInCharcterPanel.sortingOrder = 0; }// character should hide in charcter panel for more apps purpose
 		popupPanel.gameObject.SetActive (true);

@@ -288,6 +288,7 @@ public class JobTests
 		Launch (frames: 0);
 		Do ("click RemoveAds", "frames 70");
 		Assert.True (Shows ("PopupLabel: Purchase Failed!"));
+		Assert.True (Shows ("OkLabel: OK"));
 		Do ("click PopupOk", "click Restore", "frames 20", "click Play", "frames 30");
 		Assert.True (Shows ("PopupLabel: Nothing to Restore!"));
 		Assert.True (UI.homeEnabled);
