@@ -669,7 +669,7 @@ public class UIManager : MonoBehaviour
 		case "continue":
 			break;
 		default:
-			if (characterInCharcterPanel != null) {
+			if (characterInCharcterPanel != null && !makePurchasesPanel.activeInHierarchy) {// the character stays hidden under the gems panel
 				characterInCharcterPanel.sortingOrder = 1;
 			}			
 			break;

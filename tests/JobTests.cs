@@ -315,6 +315,9 @@ public class JobTests
 		Assert.True (UI.charaterSelectionPanel != null);
 		Assert.True (UI.makePurchasesPanel.activeSelf);
 		Assert.False (UI.scrollOfCharacterPanel.activeSelf);
+		// an OK popup over the gems shop leaves the shop's character hidden under it
+		Do ("click Gems1000", "frames 70", "click PopupOk");
+		Assert.Equal (0, UI.characterInCharcterPanel.sortingOrder);
 		Do ("click GemsClose", "click Buy", "frames 20", "click PopupCross");
 		Assert.False (UI.popupPanel.gameObject.activeSelf);
 		Assert.True (UI.scrollOfCharacterPanel.activeSelf);
