@@ -41,10 +41,6 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 			Application.targetFrameRate = 120;
 			GooglePlayGames.PlayGamesPlatform.Activate();
 			
-			
-			once = true;
-			
-			
 		}
 	}
 	
