@@ -153,15 +153,9 @@ public class CharacterPanel : MonoBehaviour {
 		else if(cSelected == 11)
 			cSelected = 10;
 		
-		int ddd = centeredElement - cSelected;
-		
-		float lastX =  characterscroll.transform.localPosition.x;
-		
-		float finalX = lastX + 250*(ddd);
-
 		// Slot x positions are 250 apart, starting at 670: slot 1 is 670, slot 3 is 170, slot 11
 		// is -1830.
-		finalX = 670 - (cSelected-1)*250;
+		float finalX = 670 - (cSelected-1)*250;
 		
 		// Spring strength 300 snaps faster than the 50 used when a character is tapped.
 		SpringPanel.Begin(characterscroll.gameObject, new Vector3(finalX, characterscroll.transform.localPosition.y , characterscroll.transform.localPosition.z),300);
@@ -594,13 +588,7 @@ public class CharacterPanel : MonoBehaviour {
 		else if(charID == 11)
 			charID = 10;
 		
-		int ddd = centeredElement - charID;
-		
-		float lastX =  characterscroll.transform.localPosition.x;
-		
-		float finalX = lastX + 250*(ddd);
-
-		finalX = 670 - (charID-1)*250;
+		float finalX = 670 - (charID-1)*250;
 		
 		SpringPanel.Begin(characterscroll.gameObject, new Vector3(finalX, characterscroll.transform.localPosition.y , characterscroll.transform.localPosition.z),50);
 		

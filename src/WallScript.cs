@@ -345,7 +345,7 @@ public class WallScript : MonoBehaviour {
 		death = true;
 		// The high score is stored encrypted, so it is decrypted before the comparison.
 		if (EncryptionHandler64.Decrypt (PlayerPrefs.GetString ("HighScore")) < score) {
-			PlayerPrefs.SetString ("HighScore", EncryptionHandler64.Encrypt(score.ToString()).ToString());
+			PlayerPrefs.SetString ("HighScore", EncryptionHandler64.Encrypt(score.ToString()));
 			if (GoogleMobileAdsDemoScript.loginSuccessful) {
 				GoogleMobileAdsDemoScript._instance.PostScoreOnLeaderBoard ();
 			}
