@@ -520,10 +520,10 @@ public class CharacterPanel : MonoBehaviour {
 	/// Waits about 30 frames (0.02 added per frame until 0.6), then moves one step per frame. For
 	/// example, 500 gems go down in 10 steps of 50. The last line writes the exact total.
 	/// </summary>
-	IEnumerator DecrementGems( int myGems , int amountIncreased)
+	IEnumerator DecrementGems( int myGems , int amountDecreased)
 	{
-		int incrementDelta = amountIncreased/10;
-		int finalGems = myGems - amountIncreased;
+		int decrementDelta = amountDecreased/10;
+		int finalGems = myGems - amountDecreased;
 		float timer = 0f;
 		while(myGems > finalGems)
 		{
@@ -532,7 +532,7 @@ public class CharacterPanel : MonoBehaviour {
 				timer += 0.02f;
 				yield return 0;
 			}
-			myGems -= incrementDelta;
+			myGems -= decrementDelta;
 			totalGems.text = myGems.ToString();
 			
 			yield return 0;

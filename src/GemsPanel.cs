@@ -18,9 +18,9 @@ public class GemsPanel : MonoBehaviour {
 		_instance = this;
 	}
 	
-	public void UpdateGems(int gemCount , int interval)
+	public void UpdateGems(int myGems , int amountIncreased)
 	{
-		StartCoroutine(IncrementGems(gemCount, interval));
+		StartCoroutine(IncrementGems(myGems, amountIncreased));
 	}
 	
 	void Update()

@@ -6,8 +6,8 @@ public class SortingAll : MonoBehaviour {
 	void Start () {
 		Renderer[] allRenderer=GetComponentsInChildren<Renderer>();
 
-		foreach (Renderer _t in allRenderer) {
-			_t.sortingOrder=10;
+		foreach (Renderer childRenderer in allRenderer) {
+			childRenderer.sortingOrder=10;
 		}
 	}
 	
