@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Player;
 
-// The rules the jobs rest on.
+// The rules the game rests on.
 public class RuleTests
 {
 	static UIManager UI { get { return UIManager._instance; } }

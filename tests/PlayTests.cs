@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 using static Player;
 
-// One test a job of shared/JOBS.md, played through the scene the start program builds.
-public class JobTests
+// One test for each thing a player does, played through the scene the start program builds.
+public class PlayTests
 {
 	static UIManager UI { get { return UIManager._instance; } }
 
